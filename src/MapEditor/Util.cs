@@ -1,0 +1,17 @@
+using UnityEngine;
+using System.Collections;
+using System;
+
+namespace MapEditor{
+public class Util : MonoBehaviour{
+	public static IEnumerator functionWithDelay(SimpleFunction function, float delay){
+		yield return new WaitForSeconds(delay);
+		function();
+	}
+
+	public static string getTime(){
+		// Used as the default name of a new map.
+		string time = DateTime.Now.ToString("MM/dd/yy H:mm");
+		return time;
+	}
+}}

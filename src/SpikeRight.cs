@@ -1,0 +1,20 @@
+using UnityEngine;
+
+/// <summary>
+/// Placeholder for a spike rotated 90 degrees.
+/// </summary>
+public class SpikeRight : MonoBehaviour {
+
+	void Start () {
+    if(GetComponent<PolygonCollider2D>()==null){
+      GameObject spike = (GameObject)Resources.Load("Prefabs/Elements/Spike");
+      spike = (GameObject)Instantiate(spike);
+      
+      spike.transform.parent = transform.parent;
+      spike.transform.position = transform.position;
+      spike.transform.eulerAngles = new Vector3(0, 0, 90);
+      
+      Destroy(gameObject);
+    }
+	}
+}
