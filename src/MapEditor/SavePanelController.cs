@@ -15,7 +15,7 @@ public class SavePanelController : MonoBehaviour {
 	public GameObject savedMapPrefab;
 	public InputField currentMapInputField;
 	private Text _currentMapText;
-	public Button addButtonButton;
+	public UnityEngine.UI.Button addButtonButton;
 	public Image addButtonImage;
 	private int _selectedMapId;
 	private string[] _mapsIds;
@@ -82,7 +82,7 @@ public class SavePanelController : MonoBehaviour {
 		}
 		SavedMap sm = savedmap.GetComponent<SavedMap>();
 		sm.id = id;
-		Button button = sm.GetComponentInChildren<Button>();
+		UnityEngine.UI.Button button = sm.GetComponentInChildren<UnityEngine.UI.Button>();
 		button.onClick.AddListener(() => {loadButton(id);});
 		savedMapObject.Add(id, sm);
 		updatePanelsHeight();
