@@ -25,7 +25,7 @@ public static class Program
 
     static float F(string s) => float.Parse(s, CultureInfo.InvariantCulture);
 
-    static void Frames(int n) { for (int i = 0; i < n && !Host.quit; i++) Host.Frame(); }
+    static void Frames(int n) { for (int i = 0; i < n; i++) { Host.Frame(); if (Host.quit) return; } }
 
     /// <summary>Runs one command and the frames it takes.</summary>
     public static void Run(string line)

@@ -272,9 +272,11 @@ namespace UnityEngine
         /// <summary>Clears the whole engine state, for a fresh start (tests).</summary>
         public static void Reset()
         {
+            foreach (GameObject go in objects.ToList()) if (!go.destroyed) DestroyNow(go);
             objects.Clear(); behaviours.Clear(); pendingAwakes.Clear(); destroyQueue.Clear();
             coroutines.Clear(); assets.Clear(); scenes.Clear(); Input.touchList.Clear();
             Physics2D.Reset();
+            Random.random = new System.Random(1);
             Time.time = 0; Time.timeScale = 1; frameCount = 0; quit = false; levelToLoad = null;
         }
 
