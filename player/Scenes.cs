@@ -38,6 +38,8 @@ public static class Scenes
         MenuPrefabs();
         GamePrefabs();
         EditorPrefabs();
+        // The help screen takes the back key before the editor does.
+        Host.executionOrder[typeof(EditorHelp)] = -1;
         Host.RegisterScene("Menu", Menu);
         Host.RegisterScene("game", Game);
         Host.RegisterScene("editor", Editor);

@@ -300,7 +300,7 @@ namespace UnityEngine
             Time.time += Time.deltaTime;
             Canvas.AlignAll();
             Physics2D.Step(Time.deltaTime);
-            foreach (MonoBehaviour mb in behaviours.ToList())
+            foreach (MonoBehaviour mb in Ordered())
                 if (mb.awoken && !mb.started && mb.isActiveAndEnabled) { mb.started = true; Call(mb, "Start", null, false); }
             CallAll("Update");
             foreach (Coroutine co in coroutines.ToList())
@@ -318,9 +318,13 @@ namespace UnityEngine
             Input.EndFrame();
         }
 
+        /// <summary>The project's script execution order: lower first, the rest in creation order.</summary>
+        public static readonly Dictionary<Type, int> executionOrder = new Dictionary<Type, int>();
+        static List<MonoBehaviour> Ordered() => behaviours.OrderBy(b => executionOrder.TryGetValue(b.GetType(), out int o) ? o : 0).ToList();
+
         static void CallAll(string method)
         {
-            foreach (MonoBehaviour mb in behaviours.ToList())
+            foreach (MonoBehaviour mb in Ordered())
                 if (mb.started && mb.isActiveAndEnabled) Call(mb, method, null, false);
         }
 

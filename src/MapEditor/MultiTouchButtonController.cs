@@ -79,9 +79,6 @@ namespace MapEditor
 				buttonSelected.fingerId = fingerId;
 				buttonSelected.touchPosition = pos;
 
-				listButtonsPressed.Add (buttonSelected);
-
-
 				Button b = buttonSelected.button.GetComponent<Button> ();
 				// During a multi-finger event only buttons that allow multitouch get the message;
 				// objects without a Button component are skipped then.
