@@ -7,8 +7,11 @@ using UnityEngine.UI;
 
 public static class Program
 {
-    public static void Main()
+    /// <summary>Optional arguments: screen width, height and dpi (1920 1080 440).</summary>
+    public static void Main(string[] args)
     {
+        if (args.Length >= 2) { UnityEngine.Screen.width = int.Parse(args[0]); UnityEngine.Screen.height = int.Parse(args[1]); }
+        if (args.Length >= 3) UnityEngine.Screen.dpi = F(args[2]);
         Scenes.Setup();
         Host.LoadLevel("Menu");
         Host.Frame();
@@ -71,7 +74,7 @@ public static class Program
             Vector3 p = o.transform.position;
             string line = Path(o) + "  world " + p;
             if (cam != null) { Vector3 s = cam.WorldToScreenPoint(p); line += "  screen (" + Math.Round(s.x) + ", " + Math.Round(s.y) + ")"; }
-            string text = o.GetComponent<Text>()?.text ?? o.GetComponent<TextMesh>()?.text;
+            string text = o.GetComponent<Text>()?.text ?? o.GetComponent<TextMesh>()?.text ?? o.GetComponent<InputField>()?.text;
             if (text != null) line += "  text \"" + text + "\"";
             Sprite sprite = o.GetComponent<SpriteRenderer>()?.sprite ?? o.GetComponent<Image>()?.sprite;
             if (sprite != null) line += "  sprite " + sprite.name;

@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using MapEditor;
+
 using UnityEngine;
 using Xunit;
 
@@ -261,5 +262,30 @@ public class EditorTests
             Application.isPlaying = true;
             Directory.Delete(data, true);
         }
+    }
+}
+
+public class EditorTimeToolTests
+{
+    [Fact]
+    public void MenuGeneratorAndPaintPaletteBuildLayOutTheirElements()
+    {
+        using var s = new Session("Menu", _ => PlayerPrefs.SetInt("EDITOR_HELP", 1));
+        var generator = s.Find("Page3").GetComponent<MenuGenerator>();
+        Assert.Equal(18, generator.menuElements.Length);
+        Assert.Equal(new[] { 55, 72 }, new[] { 0, 17 }.Select(i => generator.menuElements[i].GetComponent<MenuElement>().numMap));
+        Assert.Equal("coinD_9", generator.menuElements[0].GetComponent<MenuElement>().gem.sprite.name);
+        var first = s.Find("1").GetComponent<global::Button>();
+        Assert.Equal(new[] { 1 }, first.intParameters);
+        Assert.Equal(s.Find("MenuController"), first.listener);
+
+        s.Tap(s.Find("EditorButton"));
+        PaintPalette palette = MapEditor.EditorController.instance.paletteController.paintPalette;
+        Assert.Equal(20, palette.elements.Length);
+        Assert.Equal(new[] { "Rubber", "tile G (G)", "Change", "tile W (W)" }, new[] { 0, 1, 10, 11 }.Select(i => palette.elements[i].name));
+        Assert.Equal("0", palette.types[0]);
+        Assert.DoesNotContain("b", palette.types);
+        Assert.Equal(new Vector3(-4.5f, 0.5f, 0), palette.elements[0].transform.localPosition);
+        Assert.Equal(new Vector3(-3.5f, -0.5f, 0), palette.elements[11].transform.localPosition);
     }
 }
