@@ -312,6 +312,15 @@ public static class Scenes
         Draw(sprite, name);
     });
 
+    static void Solid<T>(string name, bool animated = false) where T : Component => ElementPrefab(name, go =>
+    {
+        go.layer = SceneLayer;
+        Draw(go);
+        Box<BoxCollider2D>(go, 1, 1);
+        if (animated) go.AddComponent<Animator>();
+        go.AddComponent<T>();
+    });
+
     static void GamePrefabs()
     {
         Host.Register("Prefabs/Hero", Host.Prefab(() =>
@@ -355,19 +364,12 @@ public static class Scenes
             go.AddComponent<Kong>();
             go.GetComponent<Kong>().bulletPrefab = bullet;
         });
-        foreach (string solid in new[] { "Box", "Brick", "BrickCoin", "Lock", "WalkBrick", "Cannon" })
-        {
-            Action<GameObject> build = go => { go.layer = SceneLayer; Draw(go); Box<BoxCollider2D>(go, 1, 1); };
-            switch (solid)
-            {
-                case "Box": ElementPrefab(solid, go => { build(go); go.AddComponent<Box>(); }); break;
-                case "Brick": ElementPrefab(solid, go => { build(go); go.AddComponent<Brick>(); }); break;
-                case "Lock": ElementPrefab(solid, go => { build(go); go.AddComponent<Lock>(); }); break;
-                case "WalkBrick": ElementPrefab(solid, go => { build(go); go.AddComponent<WalkBrick>(); }); break;
-                case "Cannon": ElementPrefab(solid, go => { build(go); go.AddComponent<Cannon>(); }); break;
-                case "BrickCoin": ElementPrefab(solid, go => { build(go); go.AddComponent<Animator>(); go.AddComponent<BrickCoin>(); }); break;
-            }
-        }
+        Solid<Box>("Box");
+        Solid<Brick>("Brick");
+        Solid<BrickCoin>("BrickCoin", true);
+        Solid<Lock>("Lock");
+        Solid<WalkBrick>("WalkBrick");
+        Solid<Cannon>("Cannon");
         GameObject brickCoin = (GameObject)Resources.Load("Prefabs/Elements/BrickCoin");
         brickCoin.GetComponent<BrickCoin>().wastedSprite = new Sprite("brickCoinWasted");
         ElementPrefab("Coin", go => { go.AddComponent<Coin>(); Draw(go); go.AddComponent<Animator>(); Box<CircleCollider2D>(go, 0.6f, 0.6f, true); });

@@ -74,7 +74,7 @@ namespace UnityEngine
         {
             if (activeSelf_ == value) return;
             activeSelf_ = value;
-            if (value && activeInHierarchy) Host.RunPendingAwakes(this);
+            if (value && activeInHierarchy) Host.RunPendingAwakes();
         }
 
         public Component AddComponent(Type type)
@@ -343,7 +343,7 @@ namespace UnityEngine
             Call(mb, "Awake", null, false);
         }
 
-        internal static void RunPendingAwakes(GameObject root)
+        internal static void RunPendingAwakes()
         {
             if (building) return;
             foreach (MonoBehaviour mb in pendingAwakes.ToList())
