@@ -112,6 +112,19 @@ public class GameTests
         Assert.Contains("AudioBypass: played hurt.wav", s.Out);
     }
 
+    [Fact]
+    public void ABeetleWalksAndTurnsAtAWall()
+    {
+        using var s = new Session();
+        s.PlayMap(Session.Map("GGGGGGGGG", "GH0GE000G", "GGGGGGGGG"));
+        Transform beetle = s.Find("Bettle(Clone)").transform;
+        float right = 0;
+        for (int i = 0; i < 40; i++) { s.Wait(0.1f); right = Mathf.Max(right, beetle.position.x); }
+        Assert.True(right > 6.9f, right.ToString());
+        Assert.True(beetle.position.x < 6, beetle.position.ToString());
+        Assert.False(s.Hero.isDead);
+    }
+
     [Theory]
     [InlineData("Bettle", 'E')]
     [InlineData("Bee", 'F')]
