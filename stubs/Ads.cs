@@ -9,7 +9,7 @@ namespace GoogleMobileAds.Api
 
     public class AdRequest
     {
-        public List<string> testDevices { get; } = new List<string>();
+        internal readonly List<string> testDevices = new List<string>();
 
         public class Builder
         {

@@ -93,7 +93,6 @@ namespace UnityEngine
         }
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
-        public Component GetComponent(Type type) => components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed);
         public T GetComponent<T>() where T : class => components.OfType<T>().FirstOrDefault(c => !(c as Object).destroyed);
         public T[] GetComponents<T>() where T : class => components.OfType<T>().Where(c => !(c as Object).destroyed).ToArray();
         public T GetComponentInChildren<T>() where T : class => GetComponentsInChildren<T>().FirstOrDefault();
@@ -195,7 +194,6 @@ namespace UnityEngine
             get => parent_ == null ? localPosition : parent_.position + Vector3.Scale(parent_.lossyScale, localPosition);
             set => localPosition = parent_ == null ? value : Div(value - parent_.position, parent_.lossyScale);
         }
-        public int childCount => children.Count;
         public Transform Find(string n) => children.FirstOrDefault(c => c.gameObject.name == n);
         public Transform FindChild(string n) => Find(n);
         public void SetAsFirstSibling()

@@ -265,7 +265,7 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        public readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
+        internal readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
         public RuntimeAnimatorController runtimeAnimatorController;
         public void SetBool(string n, bool v) => parameters[n] = v;
         public void SetInteger(string n, int v) => parameters[n] = v;

@@ -20,7 +20,7 @@ public class GameTests
         Assert.Equal(12, s.Count("BLOCK"));
         Transform floor = Host.Find(o => o.name == "BLOCK" && o.transform.localScale.x == 22).Single().transform;
         Assert.Equal(new Vector3(11.5f, 0.5f, 0), floor.position);
-        Assert.Equal(44, floor.childCount);
+        Assert.Equal(44, floor.GetComponentsInChildren<SpriteRenderer>().Length);
         Assert.Equal(17, s.Count("Coin(Clone)"));
         Assert.NotNull(s.Find("Door(Clone)"));
         Assert.Equal(1, s.Hero.transform.position.x);
