@@ -36,12 +36,11 @@ namespace UnityEngine
         }
         public static T FindObjectOfType<T>() where T : Object
         {
-            foreach (GameObject go in Host.objects.ToList())
-                if (go.activeInHierarchy)
-                {
-                    T c = go.GetComponent<T>();
-                    if (c) return c;
-                }
+            foreach (GameObject go in Host.Find(o => true))
+            {
+                T c = go.GetComponent<T>();
+                if (c) return c;
+            }
             return null;
         }
     }
@@ -77,7 +76,8 @@ namespace UnityEngine
             if (value && activeInHierarchy) Host.RunPendingAwakes();
         }
 
-        public Component AddComponent(Type type)
+        /// <summary>Creates and registers a component; its Awake waits in pendingAwakes.</summary>
+        internal Component Attach(Type type)
         {
             Component c = (Component)Activator.CreateInstance(type, true);
             c.gameObject = this;
@@ -85,10 +85,15 @@ namespace UnityEngine
             if (c is MonoBehaviour mb && !isAsset)
             {
                 Host.behaviours.Add(mb);
-                if (Host.building) Host.pendingAwakes.Add(mb);
-                else if (activeInHierarchy) Host.Awake(mb);
-                else Host.pendingAwakes.Add(mb);
+                Host.pendingAwakes.Add(mb);
             }
+            return c;
+        }
+
+        public Component AddComponent(Type type)
+        {
+            Component c = Attach(type);
+            if (c is MonoBehaviour mb && !isAsset && !Host.building && activeInHierarchy) Host.Awake(mb);
             return c;
         }
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
@@ -125,7 +130,7 @@ namespace UnityEngine
         }
 
         public static GameObject Find(string name) =>
-            Host.objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy);
+            Host.Find(o => o.name == name).FirstOrDefault();
     }
 
     public class Component : Object
@@ -460,14 +465,7 @@ namespace UnityEngine
             go.transform.eulerAngles = src.transform.eulerAngles;
             if (rect) ((RectTransform)go.transform).rect = ((RectTransform)src.transform).rect;
             foreach (Component c in src.components)
-            {
-                if (c is Transform || c.destroyed) continue;
-                Component nc = (Component)Activator.CreateInstance(c.GetType(), true);
-                nc.gameObject = go;
-                go.components.Add(nc);
-                if (nc is MonoBehaviour mb) { behaviours.Add(mb); if (building) pendingAwakes.Add(mb); }
-                map[c] = nc;
-            }
+                if (!(c is Transform) && !c.destroyed) map[c] = go.Attach(c.GetType());
             foreach (Transform child in src.transform.children)
                 CloneTree(child.gameObject, map).transform.SetParent(go.transform, false);
             return go;

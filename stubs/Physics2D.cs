@@ -91,7 +91,7 @@ namespace UnityEngine
 
         internal static void Reset() { lastContacts.Clear(); lastTriggers.Clear(); }
 
-        static List<Collider2D> Colliders() => Host.objects.Where(o => o.activeInHierarchy)
+        static List<Collider2D> Colliders() => Host.Find(o => true)
             .SelectMany(o => o.GetComponents<Collider2D>()).Where(c => c.enabled).ToList();
 
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
@@ -110,7 +110,7 @@ namespace UnityEngine
             List<Collider2D> all = Colliders();
             var bodyOf = all.ToDictionary(c => c, c => c.rigidbody2D);
             var contacts = new Dictionary<(Collider2D, Collider2D), Vector2>();
-            var bodies = Host.objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<Rigidbody2D>()).Where(b => b != null && !b.isKinematic).ToList();
+            var bodies = Host.Find(o => true).Select(o => o.GetComponent<Rigidbody2D>()).Where(b => b != null && !b.isKinematic).ToList();
             foreach (Rigidbody2D body in bodies)
             {
                 body.velocity.y += Gravity * body.gravityScale * dt;

@@ -149,7 +149,7 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float orthographicSize = 5;
-        public static Camera main => Host.objects.Select(o => o.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.isActiveAndEnabled);
+        public static Camera main => Host.Find(o => true).Select(o => o.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled);
         float halfWidth => orthographicSize * Screen.width / Screen.height;
         public Vector3 WorldToScreenPoint(Vector3 p)
         {
@@ -295,10 +295,8 @@ namespace UnityEngine
         {
             Camera cam = Camera.main;
             if (cam == null) return;
-            foreach (GameObject go in Host.objects.ToList())
+            foreach (GameObject go in Host.Find(o => o.GetComponent<Canvas>() != null))
             {
-                Canvas c = go.GetComponent<Canvas>();
-                if (c == null || !go.activeInHierarchy) continue;
                 Transform p = go.transform.parent;
                 while (p != null && p.GetComponent<Canvas>() == null) p = p.parent;
                 if (p != null) continue;
