@@ -5,6 +5,8 @@ using UnityEngine;
 /// </summary>
 public class Coin : MonoBehaviour {
 
+  bool caught;
+
   void Awake(){
     /* PASSAR PRE FASE EDITOR */
     if(GetComponent<CircleCollider2D>()==null){
@@ -27,8 +29,9 @@ public class Coin : MonoBehaviour {
   }
 
   void OnTriggerEnter2D(Collider2D other){
-    // Only objects on the "hero" layer collect coins.
-    if(other.gameObject.layer != LayerMask.NameToLayer("hero")) return;
+    // Only objects on the "hero" layer collect coins; the hero's body and feet can both enter in one frame.
+    if(other.gameObject.layer != LayerMask.NameToLayer("hero") || caught) return;
+    caught = true;
     
     Destroy(gameObject);
 

@@ -71,24 +71,25 @@ public class GameTests
     }
 
     [Fact]
-    public void CoinsAndCoinBricksCountOnTheCounter()
+    public void ACoinJumpedOntoCountsOnceAndCoinBricksCountOnTheCounter()
     {
         using var s = new Session();
-        s.PlayMap(Session.Map("G00000G", "G0V000G", "G00000G", "G0HCC0G", "GGGGGGG"));
+        s.PlayMap(Session.Map("G00000G", "GV0000G", "G00000G", "G0H0C0G", "GGGGGGG"));
         HoldPad(s, 120);
+        Jump(s);
         s.Wait(1);
-        Assert.Equal("2 x", s.Counter);
+        Assert.Equal("1 x", s.Counter);
         Assert.Equal(0, s.Count("Coin(Clone)"));
-        Assert.Contains("AudioBypass: played coin.wav", s.Out);
+        Assert.Single(s.Out.Split("played coin.wav").Skip(1));
         s.Run("up 1");
         HoldPad(s, -120);
-        s.Wait(1);
+        s.Wait(1.5f);
         s.Run("up 1");
         Jump(s);
         s.Wait(1);
         Jump(s);
         s.Wait(1);
-        Assert.Equal("3 x", s.Counter);
+        Assert.Equal("2 x", s.Counter);
         Assert.Equal("brickCoinWasted", s.Find("BrickCoin(Clone)").GetComponent<SpriteRenderer>().sprite.name);
     }
 
