@@ -23,7 +23,9 @@ public static class Program
             try { Run(line); }
             catch (Exception e) { Console.WriteLine("? " + e.Message); }
         }
-        if (Host.quit) Console.WriteLine("Application quit");
+        // The quit command and the end of the input close the app as Application.Quit does.
+        if (!Host.quit) { Application.Quit(); Host.Frame(); }
+        Console.WriteLine("Application quit");
     }
 
     static float F(string s) => float.Parse(s, CultureInfo.InvariantCulture);

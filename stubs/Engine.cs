@@ -317,7 +317,12 @@ namespace UnityEngine
             inEndOfFrame = false;
             ProcessDestroys();
             if (levelToLoad != null) { string l = levelToLoad; levelToLoad = null; LoadLevel(l); }
-            if (quit) SendToAll("OnApplicationQuit", null);
+            if (quit)
+            {
+                // As Unity quits: OnApplicationQuit, then every object left is destroyed with its OnDestroy.
+                SendToAll("OnApplicationQuit", null);
+                foreach (GameObject go in objects.ToList()) DestroyNow(go);
+            }
             Input.EndFrame();
         }
 

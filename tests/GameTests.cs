@@ -230,7 +230,7 @@ public class GameTests
     }
 
     [Fact]
-    public void FromMap11TheZoomHintPausesTheGameUntilATap()
+    public void FromMap11TheZoomHintPausesTheGameUntilATapAndStaysAwayAfterTheAppQuits()
     {
         using var s = new Session();
         s.Tap(s.Find("10"));
@@ -246,5 +246,11 @@ public class GameTests
         s.Run("tap 960 540");
         Assert.Null(s.Find("ZoomTutorialScreen(Clone)"));
         Assert.Equal(1, Time.timeScale);
+        s.Run("click back", "back", "click exit");
+        Assert.True(Host.quit);
+        s.Restart();
+        s.Tap(s.Find("13"));
+        s.Wait(0.1f);
+        Assert.Null(s.Find("ZoomTutorialScreen(Clone)"));
     }
 }

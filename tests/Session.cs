@@ -20,6 +20,21 @@ public class Session : IDisposable
     public Session(string scene = "Menu", Action<Session> before = null)
     {
         Host.Reset();
+        Start(scene, before);
+    }
+
+    /// <summary>Starts the player again on the same PlayerPrefs file, after the app quit: the new run
+    /// reads what the last one left in the file, and nothing that run left behind gets to write it.</summary>
+    public void Restart()
+    {
+        string kept = File.ReadAllText(prefs);
+        Host.Reset();
+        File.WriteAllText(prefs, kept);
+        Start("Menu", null);
+    }
+
+    void Start(string scene, Action<Session> before)
+    {
         Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefs);
         PlayerPrefs.Reload();
         Static(typeof(Flurry), "_flurry", null);
