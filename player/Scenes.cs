@@ -296,8 +296,7 @@ public static class Scenes
         front.AddComponent<CheckFront>();
         GameObject ground = Obj("CheckGround", go.transform, 0, -0.3f);
         Box<BoxCollider2D>(ground, 0.6f, 0.1f, true);
-        go.AddComponent<T>();
-        var walker = go.GetComponent<T>();
+        T walker = go.AddComponent<T>();
         walker.bettleCheckGround = ground.AddComponent<BettleCheckGround>();
         walker.bettleCheckFront = front.GetComponent<CheckFront>();
     });
@@ -361,8 +360,7 @@ public static class Scenes
             GameObject sprite = Obj("Sprite", go.transform);
             sprite.AddComponent<Animator>();
             Draw(sprite, "Kong");
-            go.AddComponent<Kong>();
-            go.GetComponent<Kong>().bulletPrefab = bullet;
+            go.AddComponent<Kong>().bulletPrefab = bullet;
         });
         Solid<Box>("Box");
         Solid<Brick>("Brick");

@@ -275,7 +275,7 @@ namespace UnityEngine
         /// <summary>Clears the whole engine state, for a fresh start (tests).</summary>
         public static void Reset()
         {
-            foreach (GameObject go in objects.ToList()) if (!go.destroyed) DestroyNow(go);
+            DestroyAll();
             objects.Clear(); behaviours.Clear(); pendingAwakes.Clear(); destroyQueue.Clear();
             coroutines.Clear(); assets.Clear(); scenes.Clear(); Input.touchList.Clear();
             Physics2D.Reset();
@@ -291,8 +291,7 @@ namespace UnityEngine
             building = true;
             try { scenes[name](); }
             finally { building = false; }
-            foreach (MonoBehaviour mb in pendingAwakes.ToList())
-                if (mb.gameObject.activeInHierarchy && !mb.gameObject.isAsset) Awake(mb);
+            RunPendingAwakes();
             ProcessDestroys();
         }
 
@@ -321,7 +320,7 @@ namespace UnityEngine
             {
                 // As Unity quits: OnApplicationQuit, then every object left is destroyed with its OnDestroy.
                 SendToAll("OnApplicationQuit", null);
-                foreach (GameObject go in objects.ToList()) DestroyNow(go);
+                DestroyAll();
             }
             Input.EndFrame();
         }
@@ -400,6 +399,8 @@ namespace UnityEngine
             else if (co.waitFor is Coroutine inner) { if (inner.done) Step(co); else inner.waiters.Add(co); }
         }
         static bool inEndOfFrame;
+
+        static void DestroyAll() { foreach (GameObject go in objects.ToList()) DestroyNow(go); }
 
         internal static void ProcessDestroys()
         {

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -80,7 +81,7 @@ public class GameTests
         s.Wait(1);
         Assert.Equal("1 x", s.Counter);
         Assert.Equal(0, s.Count("Coin(Clone)"));
-        Assert.Single(s.Out.Split("played coin.wav").Skip(1));
+        Assert.Single(Regex.Matches(s.Out, "played coin.wav"));
         s.Run("up 1");
         HoldPad(s, -120);
         s.Wait(1.5f);
