@@ -8,9 +8,9 @@ public class ImmersiveMode : MonoBehaviour {
     private static bool immersiveActive;
 	// Use this for initialization
 	void Awake () {
-        // The static flag makes later copies in reloaded scenes remove themselves.
+        // The static flag makes later copies in reloaded scenes remove this component, as below.
         if (immersiveActive) {
-            Destroy(gameObject);
+            Destroy(this);
             return;
         }
         immersiveActive = true;

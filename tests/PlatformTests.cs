@@ -63,6 +63,9 @@ public class PlatformTests
         s.Run("click back", "wait 0.1");
         Assert.Single(Regex.Matches(s.Out, "immersive full screen on"));
         Assert.True(UnityEngine.Screen.fullScreen);
+        // A later copy removes only its component, not the object that holds it.
+        Assert.NotNull(s.Find("ImmersiveMode"));
+        Assert.Null(s.Find("ImmersiveMode").GetComponent<ImmersiveMode>());
     }
 
     [Fact]
