@@ -77,7 +77,6 @@ public class PlayerCamera : MonoBehaviour {
     }
     
     cameraTransform.position	= applyCameraLimits( getCameraCenterPlayerPosition() );
-    cameraTransform.position	= getCameraCenterPlayerPosition();
   }
   
   private void Update() {
@@ -85,7 +84,7 @@ public class PlayerCamera : MonoBehaviour {
       return;
     }
 
-    Vector3 pos	= getTargetPos();
+    Vector3 pos	= applyCameraLimits(getTargetPos());
     // Closes deltaTime·5 of the gap per frame, about 8% at 60 fps.
     cameraTransform.position	= Vector3.Lerp(Camera.main.transform.position, pos, Time.deltaTime * 5);
   }
@@ -166,5 +165,6 @@ public class PlayerCamera : MonoBehaviour {
 
   public void recalculateLimits() {
     awake2();
+    Start();
   }
 }

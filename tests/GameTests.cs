@@ -25,11 +25,15 @@ public class GameTests
         Assert.Equal(17, s.Count("Coin(Clone)"));
         Assert.NotNull(s.Find("Door(Clone)"));
         Assert.Equal(1, s.Hero.transform.position.x);
+        s.Wait(0.1f);
         float cameraX = Camera.main.transform.position.x;
+        // The view stays on the map, which spans -0.5 to 23.5, by the hero at either end.
+        Assert.Equal(-0.5f, Camera.main.ScreenToWorldPoint(Vector3.zero).x, 2);
         HoldPad(s, 120);
-        s.Wait(4);
-        Assert.True(s.Hero.transform.position.x > 10);
+        s.Wait(6);
+        Assert.True(s.Hero.transform.position.x > 18);
         Assert.True(Camera.main.transform.position.x > cameraX + 3);
+        Assert.Equal(23.5f, Camera.main.ScreenToWorldPoint(new Vector3(1920, 1080, 0)).x, 1);
     }
 
     [Fact]
