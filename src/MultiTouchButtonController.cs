@@ -121,6 +121,7 @@ public class MultiTouchButtonController : MonoBehaviour
     
     private void OnDestroy()
     {
-        instance = null;
+        if (instance == this)
+            instance = null;
     }
 }

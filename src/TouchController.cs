@@ -73,7 +73,8 @@ public class TouchController : MonoBehaviour
 
     void OnDestroy()
     {
-        instance = null;
+        if (instance == this)
+            instance = null;
     }
 
     /// <summary>

@@ -92,6 +92,17 @@ public class EditorTests
     }
 
     [Fact]
+    public void ACopyOfTheEditorTouchControllersRemovesItselfAndTheFirstOnesKeepWorking()
+    {
+        using var s = Open();
+        new GameObject("copy", typeof(MapEditor.TouchController), typeof(MapEditor.MultiTouchButtonController));
+        s.Wait(0.1f);
+        ToPaintPalette(s);
+        Paint(s, 'G', (1, 1));
+        Assert.Equal('G', Tile(1, 1));
+    }
+
+    [Fact]
     public void SettingsResizeEachSideWithin4And99ZoomAndSwapPalettes()
     {
         using var s = Open();

@@ -69,6 +69,16 @@ public class MenuTests
     }
 
     [Fact]
+    public void ACopyOfTheTouchControllersRemovesItselfAndTheFirstOnesKeepWorking()
+    {
+        using var s = new Session();
+        new GameObject("copy", typeof(TouchController), typeof(MultiTouchButtonController));
+        s.Wait(0.1f);
+        s.Tap(s.Find("1"));
+        Assert.Equal("game", Host.loadedLevel);
+    }
+
+    [Fact]
     public void IndicatorCode02122UnlocksPages1To4()
     {
         using var s = new Session();

@@ -145,11 +145,12 @@ namespace MapEditor
 		}
 
 		/// <summary>
-		/// Clears the singleton so a new controller can register.
+		/// Clears the singleton, when it is this controller, so a new controller can register.
 		/// </summary>
 		private void OnDestroy ()
 		{
-			instance = null;
+			if (instance == this)
+				instance = null;
 		}
 
 		/// <summary>

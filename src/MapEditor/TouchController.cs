@@ -109,7 +109,8 @@ namespace MapEditor
 
 		void OnDestroy ()
 		{
-			instance = null;
+			if (instance == this)
+				instance = null;
 		}
 		
 		/// <summary>
