@@ -84,6 +84,12 @@ public class EditorTests
         Paint(s, 'a', (7, 7), (7, 7), (7, 7));
         Assert.Equal('c', Tile(7, 7));
         Assert.Equal(180, Map.map[7, 7].transform.eulerAngles.z);
+        // A drag paints each tile it crosses on one frame: d turns back to a, at 0 degrees.
+        Paint(s, 'a', (7, 7));
+        Vector3 from = s.Screen(Map.map[7, 7]), to = s.Screen(Map.map[8, 7]);
+        s.Run($"down 1 {from.x:0} {from.y:0}", $"move 1 {from.x:0} {from.y:0}", $"move 1 {to.x:0} {to.y:0}", "up 1");
+        Assert.Equal('a', Tile(7, 7));
+        Assert.Equal(0, Map.map[7, 7].transform.eulerAngles.z);
         Paint(s, 'L', (8, 8), (8, 8));
         Assert.Equal('e', Tile(8, 8));
         Paint(s, 'K', (9, 9), (9, 9), (9, 9), (9, 9));

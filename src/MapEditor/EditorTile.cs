@@ -172,8 +172,8 @@ public class EditorTile : MonoBehaviour
     }
     else
     {
-      // Cycles a→b→c→d→a. The ++ also changes this.type, which updateSprite overwrites afterwards.
-      type = (this.type == SPIKE_RIGHT) ? SPIKE : ++this.type;
+      // Cycles a→b→c→d→a. this.type moves with it, so setSpineAngle turns the tile to the new type.
+      type = (this.type == SPIKE_RIGHT) ? (this.type = SPIKE) : ++this.type;
     }
     setSpineAngle();
   }
