@@ -76,9 +76,9 @@ public class Ads : MonoBehaviour {
 				// load never pops an ad into unrelated gameplay.
 				if (Time.time-1<showTime) {
 					interstitial.Show ();
-					// Infinity keeps Update from reloading while the ad is on screen; AdClosed
-					// starts the next load.
-					loading = float.PositiveInfinity;
+					// Negative infinity keeps Update from reloading while the ad is on screen;
+					// AdClosed starts the next load.
+					loading = float.NegativeInfinity;
 				}
 			}
 		} else if (loading > 15f) {

@@ -43,7 +43,7 @@ public class Bettle : MonoBehaviour {
 	{
 		Sounds.loadSound(Sounds.ESound.bettleCrush);
 		animator = GetComponentInChildren<Animator>();
-		rigidbody2D.velocity = new Vector2(SPEED, 0);
+		rigidbody2D.velocity = new Vector2(right ? SPEED : -SPEED, 0);
 		ignoreList = new List<GameObject>();
 		// Blocks turning for 0.6 s after spawn, while the initial velocity builds up.
 		nextCanChangeDirection = Time.time + 0.6f;

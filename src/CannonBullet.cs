@@ -91,7 +91,7 @@ public class CannonBullet : MonoBehaviour {
       if(collider.rigidbody2D.velocity.y < 0){
         // A first stomp bounces the stomper by one unit; later stompers are only added to
         // ignoreList.
-        if(rigidbody2D.gravityScale <= 1){
+        if(rigidbody2D.gravityScale < 1){
           crush();
           Util.jumpObject(collider.gameObject, 1);
         }

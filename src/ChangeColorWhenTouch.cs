@@ -60,6 +60,9 @@ public class ChangeColorWhenTouch : MonoBehaviour
 	
 	void buttonUp()
 	{
+		// Only a press that buttonDown took has colours saved to restore.
+		if (!_selected)
+			return;
 		if(applyToChilds) {
 			int i =0 ;
 			// Restores by index, so the child SpriteRenderer set and its order must be the same as

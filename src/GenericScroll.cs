@@ -79,6 +79,7 @@ public class GenericScroll : MonoBehaviour {
         _touchPosition = Input.touches[0].position;
         _touchId = Input.touches[0].fingerId;
         _firstTouch = _touchPosition;
+        _totalMovement = Vector2.zero;
         _timeStartMoving = Time.time;
         _state=EScrollState.eMoving;
         _startPosition = _scrollPosition;

@@ -58,6 +58,7 @@ public class ZoomTutorial : MonoBehaviour {
 	}
 
 	void OnDestroy () {
-		PlayerPrefs.SetFloat ("ZOOM_TUTORIAL", value);
+		if (instance == this)
+			PlayerPrefs.SetFloat ("ZOOM_TUTORIAL", value);
 	}
 }
