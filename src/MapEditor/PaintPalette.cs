@@ -23,11 +23,14 @@ public class PaintPalette : MonoBehaviour {
 		transform.localPosition = Vector3.zero;
 		gameObject.SetActive(false);
 		transparentColor = new Color(1f, 1f, 1f, 0.5f);
-		for (int i = 1; i < elements.Length; i++){
-			elements[i].GetComponent<SpriteRenderer>().color = transparentColor;
+		// The rubber, selected at first, is slot 0 with two lines and slot 1 with one.
+		int rubber = _2lines ? 0 : 1;
+		for (int i = 0; i < elements.Length; i++){
+			if (i != rubber)
+				elements[i].GetComponent<SpriteRenderer>().color = transparentColor;
 		}
 		typeSelected = EditorController.instance.data.nothingType;
-		spriteSelected = elements[0].GetComponent<SpriteRenderer>();
+		spriteSelected = elements[rubber].GetComponent<SpriteRenderer>();
 	}
 	
 	void Start () {
