@@ -44,7 +44,7 @@ public class GenericScroll : MonoBehaviour {
         blockScroll=false;
         // Divides the rect's x by the aspect ratio and widens it by the same amount on both sides,
         // keeping its right edge fixed.
-        float newX=scrollDontMoveRect.x/((float)Screen.width/(float)Screen.height);
+        float newX=scrollDontMoveRect.x/((float)Screen.width/Screen.height);
         scrollDontMoveRect.width=scrollDontMoveRect.width+(scrollDontMoveRect.x-newX)*2;
         scrollDontMoveRect.x=newX;
     }

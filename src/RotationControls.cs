@@ -47,8 +47,8 @@ public class RotationControls : MonoBehaviour {
 			i++;
 		}
 
-		Touch touch1 = (Touch)(Input.touches.GetValue (0));
-		Touch touch2 = (Touch)(Input.touches.GetValue (1));
+		Touch touch1 = Input.touches [0];
+		Touch touch2 = Input.touches [1];
 		
 		// Dividing by sqrt(width*height) makes distances roughly resolution independent, e.g.
 		// 1920x1080 divides by about 1440.

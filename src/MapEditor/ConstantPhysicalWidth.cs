@@ -34,13 +34,13 @@ public class ConstantPhysicalWidth : MonoBehaviour
     // If Screen.dpi is 0, wcm becomes infinite and the panel width rounds to 0.
     float dpi = Screen.dpi;
     //el width deberia ser en centimetros
-    float wcm = (((float)Screen.width / dpi));
+    float wcm = Screen.width / dpi;
     float px = 8.715547f;
     const float CANVAS_IMAGE_WIDTH = 800;
     RectTransform rt = GetComponent<RectTransform>();
     // Wider screens get wider panels, and physically larger ones narrower panels. Aspect 16/9,
     // width 0.1 and wcm 4 give about 232.
-    int widthPanel = Mathf.RoundToInt(((float)Screen.width / (float)Screen.height) * 3f / 4f * width * CANVAS_IMAGE_WIDTH * px / wcm);
+    int widthPanel = Mathf.RoundToInt(((float)Screen.width / Screen.height) * 3f / 4f * width * CANVAS_IMAGE_WIDTH * px / wcm);
     rt.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, widthPanel);
     // The show/hide handle sits at the panel's right edge.
     showHide.localPosition = new Vector3(widthPanel, showHide.localPosition.y, 0);
@@ -54,7 +54,7 @@ public class ConstantPhysicalWidth : MonoBehaviour
     GetComponent<SavePanelAppear>().hidePosX = -widthPanel;
     BoxCollider2D bc = showHide.GetComponent<BoxCollider2D>();
     bc.size = new Vector2(widthShowHide * 1.5f, widthShowHide * 3.88f * 1.5f);
-    bc.center = new Vector2(widthShowHide / 2f * 1f, 0);
+    bc.center = new Vector2(widthShowHide / 2f, 0);
   }
 }
 }

@@ -68,8 +68,8 @@ namespace MapEditor
 					_scaling = true;
 					_scale = 0f;
 
-					Touch firstTouch = (Touch)Input.touches.GetValue (0);
-					Touch secondTouch = (Touch)Input.touches.GetValue (1);
+					Touch firstTouch = Input.touches [0];
+					Touch secondTouch = Input.touches [1];
 									
 					// Flipping y does not change the distance between the two points.
 					lastTouchLocation1 = new Vector2 (firstTouch.position.x, Screen.height - firstTouch.position.y) / _pixelInches;
@@ -77,8 +77,8 @@ namespace MapEditor
 					_distanceAnt = Vector2.Distance (lastTouchLocation1, lastTouchLocation2);
 				} else {
 
-					Touch firstTouch = (Touch)Input.touches.GetValue (0);
-					Touch secondTouch = (Touch)Input.touches.GetValue (1);
+					Touch firstTouch = Input.touches [0];
+					Touch secondTouch = Input.touches [1];
 
 					Vector2 nuevaPosicion1 = new Vector2 (firstTouch.position.x, Screen.height - firstTouch.position.y) / _pixelInches;
 					Vector2 nuevaPosicion2 = new Vector2 (secondTouch.position.x, Screen.height - secondTouch.position.y) / _pixelInches;

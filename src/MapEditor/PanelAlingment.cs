@@ -26,9 +26,9 @@ public class PanelAlingment : MonoBehaviour
   void updatePanels()
   {
     float dpi = Screen.dpi;
-    int widthPanel = Mathf.RoundToInt(480);
+    int widthPanel = 480;
     //el width deberia ser en centimetros
-    float wcm = (((float)Screen.height / dpi));
+    float wcm = Screen.height / dpi;
 
     int widthTopPanel = Mathf.RoundToInt(320.00003f / wcm);
     topPanel.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, widthTopPanel);
