@@ -2,9 +2,7 @@ using System;
 using MapEditor;
 using UnityEngine;
 using UnityEngine.UI;
-using Application = UnityEngine.Application;
 using Object = UnityEngine.Object;
-using PlayerPrefs = UnityEngine.PlayerPrefs;
 using Random = UnityEngine.Random;
 
 

@@ -90,11 +90,9 @@ public class PlayerCamera : MonoBehaviour {
   }
   
   private Vector3 getTargetPos() {
-    bool limitCamera	= true;
     Vector3 pos;
     if (_touching) {
       pos		= Camera.main.transform.position;
-      _touching	&= limitCamera;
       _touching	&= Input.touchCount == 1;
       
       if (_touching) {

@@ -1,4 +1,3 @@
-using Enumerable = System.Linq.Enumerable;
 using System.Linq;
 using UnityEngine;
 

@@ -147,8 +147,7 @@ namespace MapEditor
       EditorTile[] ts = transform.GetComponentsInChildren<EditorTile>();
       foreach (EditorTile et in ts)
       {
-        char c = et.type;
-        mapString += c;
+        mapString += et.type;
       }
 
       return mapString;

@@ -11,7 +11,6 @@ public class Util : MonoBehaviour{
 
 	public static string getTime(){
 		// Used as the default name of a new map.
-		string time = DateTime.Now.ToString("MM/dd/yy H:mm");
-		return time;
+		return DateTime.Now.ToString("MM/dd/yy H:mm");
 	}
 }}
