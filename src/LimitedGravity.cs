@@ -11,11 +11,11 @@ public class LimitedGravity : MonoBehaviour {
       rigidbody2D.velocity = v;
       // Only checked on frames when the fall speed hit the cap, so sinking slowly below y = -2
       // isn't fatal.
-      ckedDead();
+      checkDead();
     }
   }
 
-  private void ckedDead() {
+  private void checkDead() {
     if (this.transform.position.y < -2) {
       Hero.instance.die();
     }

@@ -31,16 +31,16 @@ public class ConstantPhysicalWidth : MonoBehaviour
 
   void updateWidth()
   {
-    // If Screen.dpi is 0, wcm becomes infinite and the panel width rounds to 0.
+    // If Screen.dpi is 0, widthInches becomes infinite and the panel width rounds to 0.
     float dpi = Screen.dpi;
     //el width deberia ser en centimetros
-    float wcm = Screen.width / dpi;
+    float widthInches = Screen.width / dpi;
     float px = 8.715547f;
     const float CANVAS_IMAGE_WIDTH = 800;
     RectTransform rt = GetComponent<RectTransform>();
     // Wider screens get wider panels, and physically larger ones narrower panels. Aspect 16/9,
-    // width 0.1 and wcm 4 give about 232.
-    int widthPanel = Mathf.RoundToInt(((float)Screen.width / Screen.height) * 3f / 4f * width * CANVAS_IMAGE_WIDTH * px / wcm);
+    // width 0.1 and widthInches 4 give about 232.
+    int widthPanel = Mathf.RoundToInt(((float)Screen.width / Screen.height) * 3f / 4f * width * CANVAS_IMAGE_WIDTH * px / widthInches);
     rt.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, widthPanel);
     // The show/hide handle sits at the panel's right edge.
     showHide.localPosition = new Vector3(widthPanel, showHide.localPosition.y, 0);

@@ -26,13 +26,13 @@ public class PanelAlingment : MonoBehaviour
   void updatePanels()
   {
     float dpi = Screen.dpi;
-    int widthPanel = 480;
+    int panelsHeight = 480;
     //el width deberia ser en centimetros
-    float wcm = Screen.height / dpi;
+    float heightInches = Screen.height / dpi;
 
-    int widthTopPanel = Mathf.RoundToInt(320.00003f / wcm);
-    topPanel.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, widthTopPanel);
-    downPanel.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, widthPanel - widthTopPanel);
+    int topPanelHeight = Mathf.RoundToInt(320.00003f / heightInches);
+    topPanel.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, topPanelHeight);
+    downPanel.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, panelsHeight - topPanelHeight);
   }
 }
 }
