@@ -18,11 +18,11 @@ public class MenuGenerator : MonoBehaviour {
 		menuElements = new GameObject[18];
 		// Builds a 6x3 grid numbered from startCount; world index for the gem is (num-1)/18.
 		for (int i = 0; i < 18; i++) {
-			int j = i/6;
-			int k = i - j*6;
+			int j = i/MenuPage.WIDTH;
+			int k = i - j*MenuPage.WIDTH;
 			menuElements[i] = (GameObject)Instantiate (obj);
 			GameObject obj2 = menuElements[i];
-			int num = startCount + k + j*6;
+			int num = startCount + k + j*MenuPage.WIDTH;
 			obj2.name = num.ToString ();
 			Vector3 pos = Vector3.zero;
 			pos.x = k;

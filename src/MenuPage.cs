@@ -69,8 +69,8 @@ public class MenuPage : MonoBehaviour {
 		
 		for (int i = 0; i < 18; i++) {
 			
-			int y = i/6;
-			int x = i - y * 6;
+			int y = i/WIDTH;
+			int x = i - y * WIDTH;
 			
 			Vector3 pos = Vector3.zero;
 			pos.x = startPosX + elementSize * x;

@@ -65,13 +65,13 @@ public class Util {
     /// <param name="obj"> GameObject a saltar</param>
     /// <param name="force">fuerza de salto</param>
     public static void jumpObject(GameObject obj, float force=1) {
-        // The hero jumps through its own controls; other bodies get a fixed upward speed of 12.5
+        // The hero jumps through its own controls; other bodies get the hero's jump speed upward
         // and force is ignored.
         if (obj.layer == LayerMask.NameToLayer("hero"))
             Hero.instance.GetComponent<HeroControls>().forceJump();
         else if(obj.rigidbody2D) {
             Vector2 v=obj.rigidbody2D.velocity;
-            v.y=12.5f;
+            v.y=HeroControls.JUMP_SPEED;
             obj.rigidbody2D.velocity=v;
         }
     }

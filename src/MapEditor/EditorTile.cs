@@ -163,7 +163,7 @@ public class EditorTile : MonoBehaviour
       return;
 
     // All four directions share the 'a' sprite and differ only by rotation.
-    Element elem = _data.elements.Find(x => x.type == 'a');
+    Element elem = _data.elements.Find(x => x.type == SPIKE);
     spriteRenderer.sprite = elem.sprite;
 
     if (firstTouch)

@@ -208,7 +208,7 @@ namespace MapEditor
         limitesScroll.x -= dif / 2;
       }
       float mapHeightInView = Camera.main.orthographicSize * 2;
-      if (limitesScroll.height < Camera.main.orthographicSize * 2)
+      if (limitesScroll.height < mapHeightInView)
       {
         float dif = mapHeightInView - limitesScroll.height;
         limitesScroll.height = mapHeightInView;

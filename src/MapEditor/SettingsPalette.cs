@@ -42,8 +42,8 @@ public class SettingsPalette : MonoBehaviour {
 	IEnumerator zoomIn2(){
 		yield return new WaitForEndOfFrame(); 
 		Camera.main.orthographicSize /= 1.1f; 
-		if(Camera.main.orthographicSize < MIN_SIZE){ 
-			Camera.main.orthographicSize = MIN_SIZE;
+		if(Camera.main.orthographicSize < EditorCameraScale.CAMERA_SCALE_MIN_ZOOM){ 
+			Camera.main.orthographicSize = EditorCameraScale.CAMERA_SCALE_MIN_ZOOM;
 		}
 		EditorController.instance.editorCameraScale.updateZoomLimits(); 
 		transform.parent.GetComponent<PaletteController>().updatePositionAndScale(); 
