@@ -72,6 +72,15 @@ public static class Scenes
         return c;
     }
 
+    /// <summary>The animated sprite child of a hero or an enemy.</summary>
+    static GameObject AnimatedSprite(GameObject go, string sprite)
+    {
+        GameObject child = Obj("Sprite", go.transform);
+        child.AddComponent<Animator>();
+        Draw(child, sprite);
+        return child;
+    }
+
     static Rigidbody2D Body(GameObject go, float gravity)
     {
         var rb = go.AddComponent<Rigidbody2D>();
@@ -288,10 +297,7 @@ public static class Scenes
     {
         Body(go, gravity);
         Box<BoxCollider2D>(go, 0.8f, 0.6f);
-        GameObject sprite = Obj("Sprite", go.transform);
-        sprite.AddComponent<Animator>();
-        Draw(sprite, name);
-        GameObject front = Obj("CheckFront", sprite.transform, 0, -0.35f);
+        GameObject front = Obj("CheckFront", AnimatedSprite(go, name).transform, 0, -0.35f);
         Box<BoxCollider2D>(front, 0.1f, 0.1f, true);
         front.AddComponent<CheckFront>();
         GameObject ground = Obj("CheckGround", go.transform, 0, -0.3f);
@@ -306,12 +312,10 @@ public static class Scenes
         go.AddComponent<T>();
         Body(go, 0);
         Box<BoxCollider2D>(go, 0.8f, 0.6f);
-        GameObject sprite = Obj("Sprite", go.transform);
-        sprite.AddComponent<Animator>();
-        Draw(sprite, name);
+        AnimatedSprite(go, name);
     });
 
-    static void Solid<T>(string name, bool animated = false) where T : Component => ElementPrefab(name, go =>
+    static GameObject Solid<T>(string name, bool animated = false) where T : Component => ElementPrefab(name, go =>
     {
         go.layer = SceneLayer;
         Draw(go);
@@ -330,9 +334,7 @@ public static class Scenes
             GameObject ground = Obj("CheckGround", go.transform, 0, -0.45f, 0, HeroLayer);
             Box<BoxCollider2D>(ground, 0.6f, 0.1f, true);
             ground.AddComponent<HeroCheckGround>();
-            GameObject sprite = Obj("Sprite", go.transform);
-            sprite.AddComponent<Animator>();
-            Draw(sprite, "hero");
+            AnimatedSprite(go, "hero");
             go.AddComponent<Hero>();
             go.AddComponent<HeroControls>();
             go.AddComponent<HeroAnimations>();
@@ -357,32 +359,34 @@ public static class Scenes
         {
             Body(go, 1);
             Box<BoxCollider2D>(go, 0.8f, 0.9f);
-            GameObject sprite = Obj("Sprite", go.transform);
-            sprite.AddComponent<Animator>();
-            Draw(sprite, "Kong");
+            AnimatedSprite(go, "Kong");
             go.AddComponent<Kong>().bulletPrefab = bullet;
         });
         Solid<Box>("Box");
         Solid<Brick>("Brick");
-        Solid<BrickCoin>("BrickCoin", true);
+        Solid<BrickCoin>("BrickCoin", true).GetComponent<BrickCoin>().wastedSprite = new Sprite("brickCoinWasted");
         Solid<Lock>("Lock");
         Solid<WalkBrick>("WalkBrick");
         Solid<Cannon>("Cannon");
-        GameObject brickCoin = (GameObject)Resources.Load("Prefabs/Elements/BrickCoin");
-        brickCoin.GetComponent<BrickCoin>().wastedSprite = new Sprite("brickCoinWasted");
         ElementPrefab("Coin", go => { go.AddComponent<Coin>(); Draw(go); go.AddComponent<Animator>(); Box<CircleCollider2D>(go, 0.6f, 0.6f, true); });
         ElementPrefab("Door", go => { go.AddComponent<Door>(); Draw(go); Box<BoxCollider2D>(go, 0.5f, 0.8f, true); });
         ElementPrefab("Spike", go => { go.AddComponent<Spike>(); Draw(go); Box<PolygonCollider2D>(go, 1, 1, true); });
         ElementPrefab("CannonBullet", go => { go.AddComponent<CannonBullet>(); Body(go, 0); Draw(go); Box<BoxCollider2D>(go, 0.4f, 0.4f, true); });
-        ElementPrefab("Switch", go => { go.AddComponent<Switch>(); Draw(go, "switch"); Box<BoxCollider2D>(go, 1, 1, true); });
-        var sw = ((GameObject)Resources.Load("Prefabs/Elements/Switch")).GetComponent<Switch>();
-        sw.deactiveSprite = sw.GetComponent<SpriteRenderer>().sprite;
-        sw.activeSprite = new Sprite("switch_pressed");
-        ElementPrefab("Spring", go => { go.AddComponent<Spring>(); Draw(go); Box<BoxCollider2D>(go, 0.8f, 0.5f, true, 0, -0.25f); });
-        var spring = ((GameObject)Resources.Load("Prefabs/Elements/Spring")).GetComponent<Spring>();
-        spring.spriteRenderer = spring.GetComponent<SpriteRenderer>();
-        spring.sprite1 = spring.spriteRenderer.sprite;
-        spring.sprite2 = new Sprite("Spring_pressed");
+        ElementPrefab("Switch", go =>
+        {
+            var sw = go.AddComponent<Switch>();
+            sw.deactiveSprite = Draw(go, "switch").sprite;
+            sw.activeSprite = new Sprite("switch_pressed");
+            Box<BoxCollider2D>(go, 1, 1, true);
+        });
+        ElementPrefab("Spring", go =>
+        {
+            var spring = go.AddComponent<Spring>();
+            spring.spriteRenderer = Draw(go);
+            spring.sprite1 = spring.spriteRenderer.sprite;
+            spring.sprite2 = new Sprite("Spring_pressed");
+            Box<BoxCollider2D>(go, 0.8f, 0.5f, true, 0, -0.25f);
+        });
         foreach (string p in new[] { "BrickParticles", "CannonParticles", "BettleParticles", "BeeParticles", "KongParticles" })
             ElementPrefab(p, go => go.AddComponent<ParticleEmitter>());
 
